@@ -118,8 +118,11 @@ namespace WCHKSUM
                     }
                 }
             }
-            // Both switches are required; bHelp is never read, so help is shown only because one
-            // is missing.
+            // Both switches are required, and /? or /H asks for the help text instead.
+            if (bHelp == true)
+            {
+                fgStatus = false;
+            }
             if (sWorkFile == "")
             {
                 fgStatus = false;
