@@ -135,7 +135,7 @@ namespace WCHKSUM.Tests
                 Button button = (Button)form.Controls["button1"];
                 button.PerformClick();
                 Assert.Equal("CHECKSUM", button.Text);
-                Assert.Equal(1, list.Items.Count);
+                Assert.Single(list.Items);
 
                 list.SelectedItem = "a.txt";
                 button.PerformClick();
