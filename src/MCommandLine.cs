@@ -51,9 +51,11 @@ namespace WCHKSUM
             try
             {
                 FileInfo fi = new FileInfo(sFullPath);
-                BinaryReader br = new BinaryReader((Stream)File.Open(sFullPath, FileMode.Open, FileAccess.Read));
-                byte[] dbBuffer = br.ReadBytes((int)fi.Length);
-                br.Close();
+                byte[] dbBuffer;
+                using (BinaryReader br = new BinaryReader((Stream)File.Open(sFullPath, FileMode.Open, FileAccess.Read)))
+                {
+                    dbBuffer = br.ReadBytes((int)fi.Length);
+                }
                 foreach (byte n in dbBuffer)
                 {
                     nCheckSum += n;
