@@ -52,7 +52,7 @@ namespace WCHKSUM
             {
                 FileInfo fi = new FileInfo(sFullPath);
                 byte[] dbBuffer;
-                using (BinaryReader br = new BinaryReader((Stream)File.Open(sFullPath, FileMode.Open, FileAccess.Read)))
+                using (BinaryReader br = new BinaryReader(File.Open(sFullPath, FileMode.Open, FileAccess.Read)))
                 {
                     dbBuffer = br.ReadBytes((int)fi.Length);
                 }
