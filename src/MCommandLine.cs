@@ -75,9 +75,7 @@ namespace WCHKSUM
 
         private bool CheckFileExite()
         {
-            bool result = true;
-            result = File.Exists(sFullPath);
-            return result;
+            return File.Exists(sFullPath);
         }
 
         private bool GetParameter(String[] sParameter)
@@ -136,17 +134,15 @@ namespace WCHKSUM
             
             if (fgStatus == true)
             {
-                String wp = sWorkPath, wf = sWorkFile;
-
-                // wp is non-empty here, because an empty path already failed above. For example,
-                // "/P:C:\TMP" and "/F:A.BIN" give "C:\TMP\A.BIN".
-                if (wp[(wp.Length - 1)] == '/')
+                // sWorkPath is non-empty here, because an empty path already failed above. For
+                // example, "/P:C:\TMP" and "/F:A.BIN" give "C:\TMP\A.BIN".
+                if (sWorkPath[sWorkPath.Length - 1] == '/')
                 {
-                    sFullPath = (wp + wf);
+                    sFullPath = sWorkPath + sWorkFile;
                 }
                 else
                 {
-                    sFullPath = (wp + "\\" + wf);
+                    sFullPath = sWorkPath + "\\" + sWorkFile;
                 }
             }
             return fgStatus;
