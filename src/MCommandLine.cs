@@ -101,7 +101,7 @@ namespace WCHKSUM
                 }
                 else if (s.IndexOf("/P:") == 0)
                 {
-                    s = s.Substring(("/P:").Length, (s.Length - ("/P:").Length));
+                    s = s.Substring("/P:".Length);
                     // The first /P: wins and later ones are ignored. A bare "/P:" leaves the path
                     // empty.
                     if(sWorkPath == "")
@@ -111,7 +111,7 @@ namespace WCHKSUM
                 }
                 else if (s.IndexOf("/F:") == 0)
                 {
-                    s = s.Substring(("/F:").Length, (s.Length - ("/F:").Length));
+                    s = s.Substring("/F:".Length);
                     if(sWorkFile == "")
                     {
                         sWorkFile = s;
